@@ -1,0 +1,13 @@
+using UnityEngine;
+
+
+public class Scene : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
