@@ -184,7 +184,7 @@ public class DataModel : SingleInstance<DataModel>, Life {
 		Dictionary<string, string> param = new Dictionary<string, string> ();
 		// newLevel chooses the analytics action; a segment restart within a level logs a different
 		// action from a fresh game.
-		SingleInstance<FlurryManager>.Instance.Log ("other_battleStart",newLevel ? Action.start_new_game : Action.segment_new_game, param);
+		SingleInstance<FlurryManager>.Instance.Log ("other_battleStart",newLevel ? Action.NewLevel : Action.RestartLevel, param);
 		SingleInstance<AdManager>.Instance.ShowAd (false);
 		if (newLevel) {
 			// The pass-level interstitial is requested only for a new level, not for a segment
@@ -243,7 +243,7 @@ public class DataModel : SingleInstance<DataModel>, Life {
 		// On a loss floorNames[0] is read as the floor that killed the ball; an empty list throws
 		// here.
 		param.Add ("deadLevel", status ? string.Empty:floorNames[0]);
-		SingleInstance<FlurryManager>.Instance.Log ("other_battleEnd", status ? Action.gameover_success : Action.gameover_fail, param);
+		SingleInstance<FlurryManager>.Instance.Log ("other_battleEnd", status ? Action.PassLevel : Action.Died, param);
         // win is stored before subscribers run, and the next Reset reads it to decide whether
         // sumScore is kept.
         win = status;

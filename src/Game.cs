@@ -55,6 +55,6 @@ public class Game : MonoBehaviour
 		Dictionary<string, string> dict = new Dictionary<string, string>();
 		dict.Add("initiative", "2");
 		dict.Add("gameStatus", SingleInstance<AdManager>.Instance.IsPlayingAd() ? "2" : "1");
-		SingleInstance<FlurryManager>.Instance.Log(pause ? "Logout" : "Login", pause ? Action.Logout : Action.Login, dict);
+		SingleInstance<FlurryManager>.Instance.Log(pause ? "Logout" : "Login", pause ? Action.LoginOut : Action.Login, dict);
     }
 }
