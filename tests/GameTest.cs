@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
+using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -48,6 +49,62 @@ public abstract class GameTest
             CultureInfo.CurrentCulture = culture;
         }
         return true;
+    }
+
+    protected static DataModel Model
+    {
+        get { return SingleInstance<DataModel>.Instance; }
+    }
+
+    protected static Transform Tower
+    {
+        get { return UnityEngine.Object.FindObjectsOfType<Tower>()[0].trans; }
+    }
+
+    protected static T Find<T>() where T : Component
+    {
+        return UnityEngine.Object.FindObjectsOfType<T>()[0];
+    }
+
+    /// <summary>
+    /// Boots the example's scene on a PlayerPrefs file of its own. Level 1 is the fixed-layout
+    /// level, whose every gap lies at 240 degrees of the tower and every danger piece at 60.
+    /// </summary>
+    protected static string Boot(string prefs = null)
+    {
+        prefs = prefs ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+        Engine.PrefsFile = prefs;
+        Program.Boot();
+        return prefs;
+    }
+
+    /// <summary>
+    /// Drags until the tower's angle brings that angle of the tower under the ball, which hangs
+    /// at 180 degrees from the axis.
+    /// </summary>
+    protected static void Under(float towerAngle)
+    {
+        Program.Drag((180 - towerAngle - Tower.localEulerAngles.y) / -0.6f);
+    }
+
+    protected static void RunUntil(Func<bool> done)
+    {
+        for (int frame = 0; !done(); frame++)
+        {
+            Assert.True(frame < 2000, "the game never got there");
+            Engine.Step();
+        }
+    }
+
+    /// <summary>
+    /// Starts and lets the ball fall through the gaps of the first floors.
+    /// </summary>
+    protected static void FallThrough(int floors)
+    {
+        Program.Tap("start");
+        UnityEngine.Object.Destroy(GameObject.Find("luobo"));
+        Under(240);
+        RunUntil(() => Model.falledFloor == floors);
     }
 
     /// <summary>
