@@ -73,7 +73,7 @@ public static class Placeholder
             GameObject piece = Child(pieces, "piece" + wedge);
             piece.tag = id > 101 && (place == 6 || place == 7) ? Define.TAG_DANGER : Define.TAG_SAFE;
             piece.AddComponent<MeshRenderer>();
-            piece.AddComponent<MeshCollider>().sharedMesh = Slab(wedge * 30, wedge * 30 + 30, 0.8f, 1.2f);
+            piece.AddComponent<MeshCollider>().sharedMesh = Slab(wedge * 30, wedge * 30 + 30, 0.8f, 1.2f, 1);
         }
         return floor;
     }
@@ -110,7 +110,7 @@ public static class Placeholder
         tower.bottom = Child(go, "bottom");
         tower.bottom.tag = Define.TAG_BOTTOM;
         tower.bottom.AddComponent<MeshRenderer>();
-        tower.bottom.AddComponent<MeshCollider>().sharedMesh = Slab(-45, 135, 0, 1.9f);
+        tower.bottom.AddComponent<MeshCollider>().sharedMesh = Slab(0, 360, 0, 1.3f, 8);
         tower.bottom.SetActive(false);
         return go;
     }
@@ -193,14 +193,15 @@ public static class Placeholder
     }
 
     /// <summary>
-    /// A thin piece between two angles (from +z toward +x) and two radii, 0.2 thick.
+    /// A piece 0.2 thick between two angles (from +z toward +x) and two radii, its arc cut in
+    /// straight pieces.
     /// </summary>
-    private static Mesh Slab(float from, float to, float inner, float outer)
+    private static Mesh Slab(float from, float to, float inner, float outer, int cuts)
     {
-        Vector3[] corners = new Vector3[8];
-        for (int i = 0; i < 8; i++)
+        Vector3[] corners = new Vector3[(cuts + 1) * 4];
+        for (int i = 0; i < corners.Length; i++)
         {
-            float angle = (i < 4 ? from : to) * Mathf.PI / 180;
+            float angle = (from + (to - from) * (i / 4) / cuts) * Mathf.PI / 180;
             float radius = i % 4 < 2 ? inner : outer;
             corners[i] = new Vector3(radius * Mathf.Sin(angle), i % 2 == 0 ? -0.1f : 0.1f, radius * Mathf.Cos(angle));
         }

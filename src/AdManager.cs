@@ -111,8 +111,7 @@ public class AdManager : SingleInstance<AdManager>
     /// </summary>
     public void Shake(long time)
     {
-        // A shakeState of 0 means vibration is off. Load defaults it to 0 when nothing is saved,
-        // so vibration stays off until it is switched on and saved.
+        // A shakeState of 0 means vibration is off. Load defaults it to 1 when nothing is saved.
         if (SingleInstance<LocalStoreManager>.Instance.shakeState == 0)
         {
             return;

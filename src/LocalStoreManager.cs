@@ -62,7 +62,7 @@ public class LocalStoreManager : SingleInstance<LocalStoreManager>
 		// The increment is only stored when Save runs. A first launch with no save reads 1 and
 		// ends up with 2.
 		loginCount++;
-		shakeState = PlayerPrefs.GetInt(string.Format(SAVE_KEY, saveIndex++), 0);
+		shakeState = PlayerPrefs.GetInt(string.Format(SAVE_KEY, saveIndex++), 1);
 
 		// Detected only when no language is saved: 0 for Simplified or generic Chinese, 2 for
 		// Traditional, 1 otherwise. The detected value is not stored until Save runs.
