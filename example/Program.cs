@@ -9,7 +9,7 @@ public static class Program
 {
     private const string COMMANDS = "commands: tap NAME, drag DX, run N, pause, resume";
 
-    private static readonly string[] PANELS = { "coverBg", "bestGo", "completedGo", "gameOver", "revival", "nextLevelBack", "settingWindow" };
+    private static readonly string[] PANELS = { "coverBg", "bestGo", "completedGo", "gameOver", "revival", "nextLevelBack", "settingWindow", "musicChoosed", "soundChoosed" };
 
     /// <summary>
     /// The optional argument names the PlayerPrefs file; by default it lies beside the program.

@@ -282,8 +282,7 @@ public class LobbyWindow : BaseWindow {
 
     public void OnLanguageChange() {
         RefreshLanguage();
-        // Unlike OnShow, this writes no ':' between the label and the best score.
-        bestValue.text = string.Format("{0}{1}", LocalLanguage.GetText(11), model.bestScore.ToString());
+        bestValue.text = string.Format("{0}:{1}", LocalLanguage.GetText(11), model.bestScore.ToString());
         if (gameOver.activeSelf) {
             if (!win) {
                 gameOverTips.text = LocalLanguage.GetText(4);
