@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
+using System.Text.RegularExpressions;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -113,6 +114,11 @@ public abstract class GameTest
     protected string Output
     {
         get { return output.ToString(); }
+    }
+
+    protected int Count(string printed)
+    {
+        return Regex.Matches(Output, Regex.Escape(printed)).Count;
     }
 
     private class Fresh : AssemblyLoadContext

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -13,11 +12,6 @@ public class PlayTests : GameTest
     private static float BallHeight
     {
         get { return GameObject.Find("Battle/Ball").transform.localPosition.y; }
-    }
-
-    private int Count(string printed)
-    {
-        return Regex.Matches(Output, Regex.Escape(printed)).Count;
     }
 
     [Fact]
