@@ -117,7 +117,6 @@ namespace UnityEngine
 
             public Color startColor
             {
-                get { return system.color; }
                 set { system.color = value; }
             }
         }
