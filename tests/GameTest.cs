@@ -6,7 +6,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Loader;
 using System.Text.RegularExpressions;
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -71,9 +70,9 @@ public abstract class GameTest
     /// Boots the example's scene on a PlayerPrefs file of its own. Level 1 is the fixed-layout
     /// level, whose every gap lies at 240 degrees of the tower and every danger piece at 60.
     /// </summary>
-    protected static string Boot(string prefs = null)
+    protected static string Boot()
     {
-        prefs = prefs ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+        string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
         Engine.PrefsFile = prefs;
         Program.Boot();
         return prefs;
