@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Linq;
 using GameCore.Loader;
 
@@ -17,7 +18,7 @@ public class SpecialLevelConfig
     {
         id = element.GetAttribute("id", string.Empty);
         modelId = element.GetAttribute("modelId", string.Empty);
-        angle = (float)Convert.ToDouble(element.GetAttribute("angle", null));
+        angle = (float)Convert.ToDouble(element.GetAttribute("angle", null), CultureInfo.InvariantCulture);
     }
 }
 
@@ -50,7 +51,7 @@ public class LevelConfig
         itemNumLimit = Convert.ToInt32(element.GetAttribute("itemNumLimit", null));
         // Stored as a whole percentage truncated toward zero, e.g. 0.257 becomes 25. It is not
         // rounded.
-        temRate = (int)(Convert.ToDouble(element.GetAttribute("temRate", null)) * 100d);
+        temRate = (int)(Convert.ToDouble(element.GetAttribute("temRate", null), CultureInfo.InvariantCulture) * 100d);
     }
 }
 

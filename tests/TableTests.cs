@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Xml.Linq;
 using GameCore.Loader;
 using Xunit;
@@ -9,17 +10,23 @@ public class TableTests : GameTest
     public void TablesLoadFromStreamingAssets()
     {
         if (Isolated()) return;
+        // The tables write decimals with a point on every system.
+        CultureInfo.CurrentCulture = new CultureInfo("fr-FR");
         SingleInstance<XmlManager>.Instance.Init();
 
         LevelConfig random = SingleInstance<LevelXml>.Instance.dicLevels["2"];
         Assert.True(random.isRandom);
         Assert.Null(random.specialLevels);
+        Assert.Equal(30f, random.temRate);
         Assert.True(SingleInstance<ModelXml>.Instance.dicModels[random.modelListId].count >= 2);
         LevelConfig fixedLayout = SingleInstance<LevelXml>.Instance.dicLevels["1"];
         Assert.False(fixedLayout.isRandom);
         Assert.Equal(100f, fixedLayout.temRate);
         Assert.Equal("101", fixedLayout.specialLevels[0].modelId);
         Assert.Equal(-30f, fixedLayout.specialLevels[1].angle);
+        SpecialLevelConfig between = new SpecialLevelConfig();
+        between.Load(XElement.Parse("<config angle='-7.5' />"));
+        Assert.Equal(-7.5f, between.angle);
         Assert.Equal(new[] { "1", "2", "3", "4", "5", "6" }, SingleInstance<LevelXml>.Instance.levels.ConvertAll(level => level.id));
 
         string[] texts = new string[3];
