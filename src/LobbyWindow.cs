@@ -126,14 +126,7 @@ public class LobbyWindow : BaseWindow {
         model.Reset();
         setting.SetActive(false);
         if (win) {
-            // On the last configured level, currentLevel is pulled back one, so beating the final
-            // level replays the previous one.
-            if (model.currentLevel==SingleInstance<LevelXml>.Instance.levels.Count) {
-                model.currentLevel = SingleInstance<LevelXml>.Instance.levels.Count-1;
-                nextLevel.text = model.currentLevel.ToString();
-            } else {
-                nextLevel.text = (model.currentLevel + 1).ToString();
-            }
+            nextLevel.text = (model.currentLevel + 1).ToString();
         } else {
             curentScore.text = "0";
             nextLevel.text = (model.currentLevel + 1).ToString();
@@ -214,9 +207,13 @@ public class LobbyWindow : BaseWindow {
             diedBall.GetComponent<Animator>().Play("die", 0, 0);
         } else {
             // A win restores the three revivals and moves to the next level before the best score
-            // is saved.
+            // is saved. Past the last configured level, currentLevel is pulled back one, so beating
+            // the final level replays the previous one.
             model.revival = 3;
             model.currentLevel++;
+            if (model.currentLevel > SingleInstance<LevelXml>.Instance.levels.Count) {
+                model.currentLevel = SingleInstance<LevelXml>.Instance.levels.Count-1;
+            }
             gameOverTips.text = LocalLanguage.GetText(5);
             revival.SetActive(false);
             nextLevelBack.SetActive(true);

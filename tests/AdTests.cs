@@ -1,30 +1,9 @@
-using System;
 using admob;
 using UnityEngine;
 using Xunit;
 
 public class AdTests : GameTest
 {
-    /// <summary>
-    /// Turns each floor's gap under the ball until the bottom plate wins the level.
-    /// </summary>
-    private static void WinLevel()
-    {
-        Program.Run(1);
-        while (!Model.gameover)
-        {
-            Transform column = Tower.Find("columns").GetChild((int)Math.Round(-Model.ruler.First.Value / 1.8f));
-            Under(column.GetChild(1).localEulerAngles.y + 30 * (Placeholder.GapWedge(Model.floorNames[0]) + 1));
-            int passed = Model.falledFloor;
-            RunUntil(() => Model.falledFloor > passed || Model.gameover || Model.ruler.Count == 0);
-            if (Model.ruler.Count == 0)
-            {
-                RunUntil(() => Model.gameover);
-            }
-        }
-        Assert.True(Model.win);
-    }
-
     [Fact]
     public void LevelStartIsLoggedAndTheFifthNewLevelShowsAnInterstitial()
     {

@@ -70,9 +70,10 @@ public abstract class GameTest
     /// Boots the example's scene on a PlayerPrefs file of its own. Level 1 is the fixed-layout
     /// level, whose every gap lies at 240 degrees of the tower and every danger piece at 60.
     /// </summary>
-    protected static string Boot()
+    protected static string Boot(string saved = "")
     {
         string prefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".prefs");
+        File.WriteAllText(prefs, saved);
         Engine.PrefsFile = prefs;
         Program.Boot();
         return prefs;
@@ -105,6 +106,26 @@ public abstract class GameTest
         UnityEngine.Object.Destroy(GameObject.Find("luobo"));
         Under(240);
         RunUntil(() => Model.falledFloor == floors);
+    }
+
+    /// <summary>
+    /// Turns each floor's gap under the ball until the bottom plate wins the level.
+    /// </summary>
+    protected static void WinLevel()
+    {
+        Program.Run(1);
+        while (!Model.gameover)
+        {
+            Transform column = Tower.Find("columns").GetChild((int)Math.Round(-Model.ruler.First.Value / 1.8f));
+            Under(column.GetChild(1).localEulerAngles.y + 30 * (Placeholder.GapWedge(Model.floorNames[0]) + 1));
+            int passed = Model.falledFloor;
+            RunUntil(() => Model.falledFloor > passed || Model.gameover || Model.ruler.Count == 0);
+            if (Model.ruler.Count == 0)
+            {
+                RunUntil(() => Model.gameover);
+            }
+        }
+        Assert.True(Model.win);
     }
 
     /// <summary>

@@ -197,4 +197,21 @@ public class PlayTests : GameTest
         Assert.InRange(Model.levelFloor, 10, 12);
         Assert.False(lobby.nextLevelBack.activeSelf);
     }
+
+    [Fact]
+    public void BeatingTheLastLevelReplaysTheOneBefore()
+    {
+        if (Isolated()) return;
+        string prefs = Boot("save_key_0=5");
+        Program.Tap("start");
+        WinLevel();
+        Program.Tap("restart");
+        Assert.Equal("6", Model.levelConfig.id);
+
+        WinLevel();
+        Assert.Contains("save_key_0=5", File.ReadAllText(prefs));
+        Program.Tap("restart");
+        Assert.Equal("5", Model.levelConfig.id);
+        Assert.Equal("5", Find<LobbyWindow>().currentLevel.text);
+    }
 }
