@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Builds a curved wall segment. The shape comes from pieces, Arc, StartArc, outterRadius, Height
+/// Builds a curved wall segment. The shape comes from pieces, Arc, StartArc, Radius, Height
 /// and innerRadius, and CreateMesh never reads its arguments.
 /// </summary>
 [RequireComponent(typeof(MeshRenderer), typeof(MeshFilter))]
@@ -42,27 +42,26 @@ public class Circle : MonoBehaviour
         float Angle = 0;
         for (int i = 0; i <= pieces; i++)
         {
-            // Integer division: i * 30 / 8 truncates, so the cuts fall at 10, 13, 17, 21, 25, 28,
-            // 32, 36 and 40 degrees, unevenly spaced.
-            Angle = (i * Arc / pieces) + StartArc;
+            // The cuts fall every 30 / 8 = 3.75 degrees, from 10 to 40.
+            Angle = ((float)i * Arc / pieces) + StartArc;
             // Order within each cut: 0 outer bottom, 1 outer top, 2 inner top, 3 inner bottom. The
             // angle runs from +z toward +x.
-            vertices[i * 4 + 0].x = outterRadius * Mathf.Sin(Angle * Mathf.PI / 180);
-            vertices[i * 4 + 0].z = outterRadius * Mathf.Cos(Angle * Mathf.PI / 180);
-            // Integer division: 5 / 2 is 2, so y spans -2 to 2.
-            vertices[i * 4 + 0].y = -Height / 2;
+            vertices[i * 4 + 0].x = Radius * Mathf.Sin(Angle * Mathf.PI / 180);
+            vertices[i * 4 + 0].z = Radius * Mathf.Cos(Angle * Mathf.PI / 180);
+            // y spans -2.5 to 2.5.
+            vertices[i * 4 + 0].y = -Height / 2f;
 
-            vertices[i * 4 + 1].x = outterRadius * Mathf.Sin(Angle * Mathf.PI / 180);
-            vertices[i * 4 + 1].z = outterRadius * Mathf.Cos(Angle * Mathf.PI / 180);
-            vertices[i * 4 + 1].y = Height / 2;
+            vertices[i * 4 + 1].x = Radius * Mathf.Sin(Angle * Mathf.PI / 180);
+            vertices[i * 4 + 1].z = Radius * Mathf.Cos(Angle * Mathf.PI / 180);
+            vertices[i * 4 + 1].y = Height / 2f;
 
             vertices[i * 4 + 2].x = innerRadius * Mathf.Sin(Angle * Mathf.PI / 180);
             vertices[i * 4 + 2].z = innerRadius * Mathf.Cos(Angle * Mathf.PI / 180);
-            vertices[i * 4 + 2].y = Height / 2;
+            vertices[i * 4 + 2].y = Height / 2f;
 
             vertices[i * 4 + 3].x = innerRadius * Mathf.Sin(Angle * Mathf.PI / 180);
             vertices[i * 4 + 3].z = innerRadius * Mathf.Cos(Angle * Mathf.PI / 180);
-            vertices[i * 4 + 3].y = -Height / 2;
+            vertices[i * 4 + 3].y = -Height / 2f;
 
         }
 

@@ -103,6 +103,7 @@ public class LevelXml : SingleInstance<LevelXml>, IXml {
                 dicLevels[config.id] = config;
             }
         }        
+        www.Dispose();
     }
 
 
@@ -132,6 +133,7 @@ public class LevelXml : SingleInstance<LevelXml>, IXml {
                 specialLevels.Add(config);
             }
         }
+        www.Dispose();
         return specialLevels;
     }
 

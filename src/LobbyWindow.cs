@@ -106,11 +106,12 @@ public class LobbyWindow : BaseWindow {
     public override void OnHide() {
         base.OnHide();
         UIEventListener.Get(moveTrigger).onDrag -= OnDrag;
-        // Removes OnClick from moveTrigger, while OnShow added it to coverBg.
-        UIEventListener.Get(moveTrigger).onClick -= OnClick;
+        UIEventListener.Get(coverBg).onClick -= OnClick;
         model.gameOverDelegate -= OnGameOver;
         model.scoreDelegate -= OnScoreChange;
         model.afterScoreAniDelegate -= AfterScoreChange;
+        model.musicDelegate -= OnMusicChange;
+        model.languageChangeDelegate -= OnLanguageChange;
     }
 
     public void OnRestart() {
@@ -184,6 +185,7 @@ public class LobbyWindow : BaseWindow {
             diedBall.transform.localPosition = ball.transform.localPosition;
             ball.transform.localPosition = Vector3.zero;
             gameOverTips.text = LocalLanguage.GetText(4);
+            revival.SetActive(false);
             // A free revival is offered only past the halfway point and while revivals remain, at
             // most 3 per level.
             if (model.revival > 0 && progress.fillAmount >= 0.5f) {

@@ -56,6 +56,7 @@ public class LocalLanguage : SingleInstance<LocalLanguage>, IXml {
                 dicLanguage[config.id] = config;
             }
         }
+        www.Dispose();
     }
 
     /// <summary>

@@ -67,6 +67,7 @@ public class ModelXml : SingleInstance<ModelXml>, IXml {
                 dicModels[config.id] = config;
             }
         }    
+        www.Dispose();
     }
         
 }

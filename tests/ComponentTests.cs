@@ -17,9 +17,18 @@ public class ComponentTests : GameTest
         Assert.Equal(36, mesh.vertices.Length);
         Assert.Equal(204, mesh.triangles.Length);
         Vector3 secondCut = mesh.vertices[4];
-        Assert.Equal(13.0, Math.Atan2(secondCut.x, secondCut.z) * 180 / Math.PI, 3);
-        Assert.Equal(-2f, secondCut.y);
+        Assert.Equal(13.75, Math.Atan2(secondCut.x, secondCut.z) * 180 / Math.PI, 3);
+        Assert.Equal(-2.5f, secondCut.y);
         Assert.Equal(34, mesh.triangles[199]);
+
+        // Every face turns away from the middle of the wall.
+        System.Numerics.Vector3[] v = Array.ConvertAll(mesh.vertices, p => new System.Numerics.Vector3(p.x, p.y, p.z));
+        System.Numerics.Vector3 middle = (v[0] + v[2] + v[34] + v[32]) / 4;
+        for (int i = 0; i < mesh.triangles.Length; i += 3)
+        {
+            System.Numerics.Vector3 a = v[mesh.triangles[i]], b = v[mesh.triangles[i + 1]], c = v[mesh.triangles[i + 2]];
+            Assert.True(System.Numerics.Vector3.Dot(System.Numerics.Vector3.Cross(b - a, c - a), (a + b + c) / 3 - middle) > 0, "triangle " + i / 3);
+        }
     }
 
     [Fact]

@@ -174,6 +174,26 @@ public class PlayTests : GameTest
     }
 
     [Fact]
+    public void NoRevivalIsOfferedOnceTheThreeAreUsed()
+    {
+        if (Isolated()) return;
+        Boot();
+        DieHalfWay();
+        LobbyWindow lobby = Find<LobbyWindow>();
+        for (int floor = 6; floor <= 8; floor++)
+        {
+            Assert.True(lobby.revival.activeSelf);
+            Program.Tap("revival");
+            Under(60);
+            RunUntil(() => Model.gameover);
+        }
+
+        Assert.Equal(0, Model.revival);
+        Assert.Equal(7, Model.falledFloor);
+        Assert.False(lobby.revival.activeSelf);
+    }
+
+    [Fact]
     public void BottomPlateWinsAndRestartGoesToTheNextLevel()
     {
         if (Isolated()) return;

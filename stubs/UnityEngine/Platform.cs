@@ -145,13 +145,18 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// Reads a plain file path at once; a missing file gives empty text.
+    /// Reads a plain file path at once; a missing file gives empty text. Nothing stays open, so
+    /// Dispose has nothing to release.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public WWW(string url)
         {
             text = File.Exists(url) ? File.ReadAllText(url) : string.Empty;
+        }
+
+        public void Dispose()
+        {
         }
 
         public bool isDone
