@@ -56,7 +56,7 @@ public class Ball : MonoBehaviour {
 		accelerateEffect.SetActive (false);
 		currentSpeed = new Vector3 (0,InitSpeedValue,0);
 		// Starts just above the 7.74 floor line, at 8.3.
-		trans.localPosition = new Vector3 (BALL_X_BOUNDS, 8.3f,-27.85f);
+		trans.localPosition = new Vector3 (Define.BALL_BORN_X, Define.BALL_BORN_Y, Define.BALL_BORN_Z);
 		transform.gameObject.GetComponent<CapsuleCollider> ().enabled = true;
 		transform.gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 	}
@@ -69,7 +69,7 @@ public class Ball : MonoBehaviour {
 		win = false;
 		// breakCount is set to 3 on revival so the first danger hit counts as safe, since the
 		// check is breakCount >= 3.
-		model.breakCount = 3;
+		model.breakCount = Define.BREAK_COUNT;
 		gameOver = false;
 		accelerateCount = 0;
 		fallingEffect.SetActive (true);
@@ -77,7 +77,7 @@ public class Ball : MonoBehaviour {
 		// A revival starts from a small fall speed (-0.005) at height 10 instead of the normal
 		// start.
 		currentSpeed = new Vector3 (0,speedAccValue,0);
-		trans.localPosition = new Vector3 (BALL_X_BOUNDS, 10.0f,-27.85f);
+		trans.localPosition = new Vector3 (BALL_X_BOUNDS, 10.0f, Define.BALL_BORN_Z);
 		transform.gameObject.GetComponent<CapsuleCollider> ().enabled = true;
 		transform.gameObject.GetComponent<Rigidbody> ().isKinematic = false;
 	}
@@ -151,7 +151,7 @@ public class Ball : MonoBehaviour {
 					
 					if (accelerateEffect.activeSelf == false) {
 						accelerateEffect.SetActive (true);
-						PlayAccelerateSound("accelerate");
+						PlayAccelerateSound(Define.ACCELERATE_SOUND);
 					}
 				}
 				else{
@@ -177,7 +177,7 @@ public class Ball : MonoBehaviour {
 				
 				if (accelerateEffect.activeSelf == false) {
 					accelerateEffect.SetActive (true);
-					PlayAccelerateSound("accelerate");
+					PlayAccelerateSound(Define.ACCELERATE_SOUND);
 				}
 			}else{
 				if (accelerateEffect.activeSelf == true) {
@@ -206,22 +206,22 @@ public class Ball : MonoBehaviour {
 		if (model.breakFloorName == collision.gameObject.transform.parent.parent.name)
 			return;
 		
-		if(collision.collider.tag == "accelerate"){//奖励
+		if(collision.collider.tag == Define.TAG_ACCELERATE){//奖励
 			AccelerateCollider (collision.collider.gameObject);
 		}
-		else if (collision.collider.tag == "bottom"){//胜利
+		else if (collision.collider.tag == Define.TAG_BOTTOM){//胜利
 			BottomCollider();
 		}
-		else if (collision.collider.tag == "danger"){//危险
+		else if (collision.collider.tag == Define.TAG_DANGER){//危险
 			// A danger hit is treated as safe while boosted, or after 3 or more floors have been
 			// broken in a row without a bounce.
-			if (model.haveAccelerateBuff || model.breakCount >= 3){
+			if (model.haveAccelerateBuff || model.breakCount >= Define.BREAK_COUNT){
 				SafeCollider(collision);
 			}else{
 				DangerCollider();
 			}
 		}
-		else if (collision.collider.tag == "safe"){//安全
+		else if (collision.collider.tag == Define.TAG_SAFE){//安全
 			SafeCollider(collision);
 		}
 	}
@@ -244,7 +244,7 @@ public class Ball : MonoBehaviour {
 			model.breakCount = 0;
 			// During a boost floors break on contact until accelerateFloor reaches 8; then the
 			// boost ends with a normal bounce.
-			if (model.accelerateFloor < 8) {
+			if (model.accelerateFloor < Define.ACCELERATE_FLOOR) {
 				string str = collision.collider.gameObject.transform.parent.parent.name;
 				if (model.breakFloorName != str){
 					shakeLength = 5;
@@ -288,7 +288,7 @@ public class Ball : MonoBehaviour {
 			markEffect.transform.localPosition = this.transform.localPosition;
 			colliderEffect.Play ();
 			markEffect.Play ();
-            if (model.breakCount >= 3) {
+            if (model.breakCount >= Define.BREAK_COUNT) {
                 string str = collision.collider.gameObject.transform.parent.parent.name;
                 if (model.breakFloorName != str)
                 {
@@ -300,7 +300,7 @@ public class Ball : MonoBehaviour {
             } else {
 				shakeLength = 1;
 				Invoke("Shake", SHAKE_DELAY);
-				PlaySound ("normalcollider");
+				PlaySound (Define.NORMAL_COLLIDER_SOUND);
 			}
             // Any bounce resets the streak of consecutive breaks.
             model.breakCount = 0;
@@ -320,7 +320,7 @@ public class Ball : MonoBehaviour {
 		win = false;
 		model.GameOver (false);
 		animator.Play ("balling", 0, 0f);
-        PlaySound("gameover");
+        PlaySound(Define.GAMEOVER_SOUND);
 		shakeLength = 5;
 		Invoke ("Shake", SHAKE_DELAY);
 	}
@@ -338,7 +338,7 @@ public class Ball : MonoBehaviour {
 		win = true;
 		model.GameOver (true);
 		animator.Play ("balling", 0, 0f);
-        PlaySound("victory");
+        PlaySound(Define.VICTORY_SOUND);
 		shakeLength = 5;
 		Invoke ("Shake", SHAKE_DELAY);
 	}
@@ -347,7 +347,7 @@ public class Ball : MonoBehaviour {
 		accelerateCount ++;
 		if (accelerateEffect.activeSelf == false) {
 			accelerateEffect.SetActive (true);
-			PlayAccelerateSound("accelerate");
+			PlayAccelerateSound(Define.ACCELERATE_SOUND);
 		}
 		if (fallingEffect.activeSelf == true) {
 			fallingEffect.SetActive (false);
@@ -361,7 +361,7 @@ public class Ball : MonoBehaviour {
 		Destroy (go);
 		
 		animator.Play ("balling", 0, 0f);
-        PlaySound("radish");
+        PlaySound(Define.EAT_RADISH_SOUND);
 		shakeLength = 1;
 		Invoke ("Shake", SHAKE_DELAY);
 	}

@@ -105,14 +105,14 @@ public class FloorAnimator : MonoBehaviour {
 			{
 				
 				AudioSource audio = tempChild.gameObject.AddComponent<AudioSource>();
-				var clip = SingleInstance<ResourceManager>.Instance.LoadSound("break");
+				var clip = SingleInstance<ResourceManager>.Instance.LoadSound(Define.ACCELERATE_BREAK_SOUND);
 				audio.clip = clip;
 				audio.Play();
 			}
 			
 			
 		}
-		Transform luobo = transform.Find("luobo");
+		Transform luobo = transform.Find(Define.RADISH);
 		if(luobo != null)
 		{
 			Destroy(luobo.gameObject);
@@ -147,15 +147,15 @@ public class FloorAnimator : MonoBehaviour {
 			{
 				switch(trans.GetChild(i).gameObject.tag)
 			{
-				case "safe":
+				case Define.TAG_SAFE:
 					safeRenders.Add(render);
 					render.materials[0].color = model.safeColors[colorIndex];
 					break;
-				case "danger":
+				case Define.TAG_DANGER:
 					dangerRenders.Add(render);
 					render.materials[0].color = model.dangerColors[colorIndex];
 					break;
-				case "bottom":
+				case Define.TAG_BOTTOM:
 					break;
 			}
 			}

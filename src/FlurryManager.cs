@@ -50,10 +50,10 @@ public class FlurryManager : SingleInstance<FlurryManager>
         // Each Log makes two GetUUID calls across to Java.
         desc.Add("uuid", SingleInstance<AdManager>.Instance.GetUUID());
         desc.Add("action", action.ToString());
-        desc.Add("appId", "YOUR_APP_ID");
-        desc.Add("appVer", "0.2.0");
+        desc.Add("appId", Define.APPID);
+        desc.Add("appVer", Define.VERSION);
         desc.Add("level", SingleInstance<DataModel>.Instance.currentLevel.ToString());
-        desc.Add("platform", "android");
+        desc.Add("platform", Define.ANDRIOD);
         desc.Add("playerId", SingleInstance<AdManager>.Instance.GetUUID());
         desc.Add("channel", "小米");
 

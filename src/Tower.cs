@@ -118,11 +118,11 @@ public class Tower : MonoBehaviour {
                             model.accelerateFloor++;
                             // The buff lasts for 8 floors; then it ends and the break streak
                             // restarts at 3.
-                            if (model.accelerateFloor == 8) {
+                            if (model.accelerateFloor == Define.ACCELERATE_FLOOR) {
                                 model.accelerateNotCollider = 1;
                                 model.accelerateFloor = 0;
                                 model.haveAccelerateBuff = false;
-                                model.breakCount = 3;
+                                model.breakCount = Define.BREAK_COUNT;
                             } 
                         }
                         model.sumScore += model.floorScore;
@@ -155,11 +155,11 @@ public class Tower : MonoBehaviour {
                     if (model.haveAccelerateBuff) {
                         model.floorScore = model.currentLevel * model.accelerateNotCollider;
                         model.accelerateFloor++;
-                        if (model.accelerateFloor == 8) {
+                        if (model.accelerateFloor == Define.ACCELERATE_FLOOR) {
                             model.accelerateNotCollider = 1;
                             model.accelerateFloor = 0;
                             model.haveAccelerateBuff = false;
-                            model.breakCount = 3;
+                            model.breakCount = Define.BREAK_COUNT;
                         }
                     }
                     model.sumScore += model.floorScore;
@@ -232,7 +232,7 @@ public class Tower : MonoBehaviour {
                     int angle = random.Next(360);
                     GameObject buffModel = SingleInstance<ResourceManager>.Instance.InstanceObj("daojuluobo");
                     buffModel.transform.parent = floor.transform;
-                    buffModel.name = "luobo";
+                    buffModel.name = Define.RADISH;
                     // Places the item on a circle of radius 0.95 at a random angle, 0.3 above the
                     // floor.
                     float x = 0.95f * Mathf.Cos(angle * Mathf.PI / 180);
@@ -329,7 +329,7 @@ public class Tower : MonoBehaviour {
                     int angle = random.Next(360);
                     GameObject buffModel = SingleInstance<ResourceManager>.Instance.InstanceObj("daojuluobo");
                     buffModel.transform.parent = floor.transform;
-                    buffModel.name = "luobo";
+                    buffModel.name = Define.RADISH;
                     float x = 0.95f * Mathf.Cos(angle * Mathf.PI / 180);
                     float z = 0.95f * Mathf.Sin(angle * Mathf.PI / 180);
                     buffModel.transform.localPosition = new Vector3(x, 0.3f, z);
