@@ -128,8 +128,7 @@ public class Ball : MonoBehaviour {
 
 		Vector3 sourcePosition = transform.position;
 		Vector3 targetPosition = transform.TransformPoint(Vector3.forward * currentSpeed.y);
-		Vector3 veloctity =  targetPosition-sourcePosition;
-		rigid.velocity=new Vector3 (veloctity.x, veloctity.y, veloctity.z);
+		rigid.velocity = targetPosition - sourcePosition;
 		
 		trans.localPosition = new Vector3(BALL_X_BOUNDS,currentY,BALL_Z_BOUNDS);
 		model.ballY = trans.localPosition.y;

@@ -6,17 +6,12 @@ public class Helper {
     /// </summary>
     public static string GetStreamAssetsByPlatform(string subUrl)
     {
-        string url = string.Empty;
-
-        url = Application.streamingAssetsPath + subUrl;
-        return url;
+        return Application.streamingAssetsPath + subUrl;
     }
 
     public static string GetStreamAssetsByPlatform()
     {
-        string url = string.Empty;
-        url = Application.streamingAssetsPath;
-        return url;
+        return Application.streamingAssetsPath;
     }
 
     /// <summary>

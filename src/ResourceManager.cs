@@ -23,8 +23,7 @@ public class ResourceManager : SingleInstance<ResourceManager> {
 	public GameObject InstanceObj(string res){
 		GameObject prefab = LoadObj (res);
 		if (prefab != null) {
-			GameObject obj = GameObject.Instantiate (prefab);
-			return obj;
+			return GameObject.Instantiate (prefab);
 		}
 		return null;
 	}

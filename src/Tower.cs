@@ -244,7 +244,6 @@ public class Tower : MonoBehaviour {
             animator.Init(index);
             floorAni.Add(animator);
             if (model.ruler.Count == 0) {
-                float colliderY = go.transform.position.y;
                 // Ruler entries are added in build order, so the head is always the topmost floor.
                 model.ruler.AddFirst(-i * COLUMN_HEIGHT);
             } else {
@@ -339,7 +338,6 @@ public class Tower : MonoBehaviour {
             animator.Init(index);
             floorAni.Add(animator);
             if (model.ruler.Count == 0) {
-                float colliderY = go.transform.position.y;
                 model.ruler.AddFirst(-i * COLUMN_HEIGHT);
             } else {
                 model.ruler.AddLast(-i * COLUMN_HEIGHT);
