@@ -101,11 +101,11 @@ public class Tower : MonoBehaviour {
                     // Ruler value back to a floorAni index: the first floor is at i = 2, so -3.6
                     // becomes -3.7 / 1.8, truncated to -2, giving -(-2 + 2) = 0. The 0.1 keeps
                     // exact multiples from truncating to the wrong side.
-                    float floorIndex = model.ruler.First.Value - 0.1f;
-                    int temIndex = -((int)(floorIndex / COLUMN_HEIGHT) + 2);
-                    if (floorAni[temIndex]) {
-                        model.breakFloorName = floorAni[temIndex].name;
-                        floorAni[temIndex].PlayAnimator(false);
+                    float floorY = model.ruler.First.Value - 0.1f;
+                    int aniIndex = -((int)(floorY / COLUMN_HEIGHT) + 2);
+                    if (floorAni[aniIndex]) {
+                        model.breakFloorName = floorAni[aniIndex].name;
+                        floorAni[aniIndex].PlayAnimator(false);
                         model.ruler.RemoveFirst();
                         // Without the buff, each break raises the per-floor score: the nth
                         // consecutive break scores n * level.
@@ -144,11 +144,11 @@ public class Tower : MonoBehaviour {
     private void OnBreakdown() {
         lock (model.ruler) {
             if (model.ruler.Count > 0) {
-                float floorIndex = model.ruler.First.Value - 0.1f;
-                int temIndex = -((int)(floorIndex / COLUMN_HEIGHT) + 2);
-                if (floorAni[temIndex]) {
-                    model.breakFloorName = floorAni[temIndex].name;
-                    floorAni[temIndex].PlayAnimator(true);
+                float floorY = model.ruler.First.Value - 0.1f;
+                int aniIndex = -((int)(floorY / COLUMN_HEIGHT) + 2);
+                if (floorAni[aniIndex]) {
+                    model.breakFloorName = floorAni[aniIndex].name;
+                    floorAni[aniIndex].PlayAnimator(true);
                     model.ruler.RemoveFirst();
                     model.floorScore = model.currentLevel;
                     model.falledFloor++;
